@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BulletsPool : Pool {
+
+	public static BulletsPool current;
+
+	// Use this for initialization
+	void Awake () {
+		current = this;
+	}
+}

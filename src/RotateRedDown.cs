@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class RotateRedDown : MonoBehaviour {
+
+	float RotationSpeed = 0.4f;
+
+	void FixedUpdate () {
+		transform.rotation = Quaternion.Slerp(transform.rotation , Quaternion.AngleAxis(0.0f, Vector3.forward), Time.deltaTime * RotationSpeed);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public class sbrositBonusu : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+}
