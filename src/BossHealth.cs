@@ -56,11 +56,12 @@ public class BossHealth : MonoBehaviour
             //rotation of crush effect set to rotation of object
             crush.transform.rotation = transform.rotation;
         }
-        gameObject.SetActive(false);
+        // Scored before the boss is deactivated, since EndLevelWhenDie saves the score on disable.
         if (toScore)
         {
             UImanager.current.scoreLabel.addScore(maxHealth);
         }
+        gameObject.SetActive(false);
     }
     void OnEnable()
     {

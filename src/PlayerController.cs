@@ -176,6 +176,30 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
+    /// AmmoReload sends this to the player; each assigned weapon is refilled.
+    /// </summary>
+    public void ammoReload()
+    {
+        MachineGun.ammoReload();
+        SecondMachineGun.ammoReload();
+        Gun.ammoReload();
+        if (rokets != null)
+            rokets.ammoReload();
+        if (alias1Machinegun != null)
+            alias1Machinegun.ammoReload();
+        if (alias2Machinegun != null)
+            alias2Machinegun.ammoReload();
+    }
+
+    /// <summary>
+    /// BombReload sends this to the player; it arms the bomber.
+    /// </summary>
+    public void bombReload()
+    {
+        SetWeapon(4);
+    }
+
+    /// <summary>
     /// Cases 1–3 and 6 first turn off the main guns so only the chosen set stays on. Cases 4 and 5
     /// add to the current loadout.
     /// </summary>

@@ -91,6 +91,7 @@ public class Pool : MonoBehaviour {
 				else{
 					obj.transform.rotation = initialRotation;
 				}
+				obj.SetActive (true);
 				Debug.Log (name+" "+pool.Count);
 				return obj;
 			}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class bonusesPool : Pool {
+
+	public static bonusesPool current;
+
+	void Awake () {
+		current = this;
+	}
+}
