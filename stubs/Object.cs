@@ -37,10 +37,10 @@ namespace UnityEngine
             return (T)Engine.Copy(original, t.position, t.rotation);
         }
 
-        // Removed at the end of the frame, its behaviours getting OnDisable first.
+        // A GameObject, as the scripts pass: removed at the end of the frame, OnDisable first.
         public static void Destroy(Object obj)
         {
-            Engine.destroyQueue.Add(obj as GameObject ?? ((Component)obj).gameObject);
+            Engine.destroyQueue.Add((GameObject)obj);
         }
     }
 

@@ -88,14 +88,15 @@ public class LevelTests : Play
         Assert.True(Width(UImanager.current.ammoBar) < 240);
         GameObject[] bonuses = bonusesPool.current.pooledObject;
         GameObject ammo = (GameObject)Object.Instantiate(bonuses[0], Player.transform.position, Quaternion.identity);
-        Object.Instantiate(bonuses[1], Player.transform.position, Quaternion.identity);
-        Object.Instantiate(bonuses[2], Player.transform.position, Quaternion.identity);
         Engine.Frame();
         Engine.Frame();
         Assert.False(ammo);
+        Assert.Equal(240f, Width(UImanager.current.ammoBar), 0);
+        Object.Instantiate(bonuses[1], Player.transform.position, Quaternion.identity);
+        Object.Instantiate(bonuses[2], Player.transform.position, Quaternion.identity);
+        Engine.Frame();
         Assert.True(Controller.BomberGFX.activeSelf);
         Animator gun = Controller.MachineGun.GetComponent<Animator>();
-        Assert.Equal(240f, Width(UImanager.current.ammoBar), 0);
         gun.triggers.Clear();
         Hold(1);
         Assert.InRange(gun.triggers.Count, 7, 8);
@@ -195,6 +196,7 @@ public class LevelTests : Play
         Assert.Equal(new[] { "2700", "99999", "3700", " + 2" }, new[] { UImanager.current.Score, UImanager.current.BestScore,
             UImanager.current.TotalScore, UImanager.current.CoinsForLevel }.Select(t => t.GetComponent<Text>().text));
         Assert.Equal(9, SecurePlayerPrefs.GetInt("Coins"));
+        Assert.Contains("Rewarded", log.ToString());
         Assert.Equal(3700, SecurePlayerPrefs.GetInt("TotalScore"));
     }
 

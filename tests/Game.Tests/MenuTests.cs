@@ -192,7 +192,9 @@ public class MenuTests : Play
         Assert.Equal("none", SecurePlayerPrefs.GetString("missing", "none"));
         string stored = new DESEncryption().Encrypt("42", "PLACEHOLDER_PASSWORD_001");
         Assert.NotEqual("42", stored);
-        Assert.False(new DESEncryption().TryDecrypt("not base64!", "x", out string plain));
+        Assert.True(new DESEncryption().TryDecrypt(stored, "PLACEHOLDER_PASSWORD_001", out string plain));
+        Assert.Equal("42", plain);
+        Assert.False(new DESEncryption().TryDecrypt("not base64!", "x", out plain));
         Assert.Equal("", plain);
     }
 }
