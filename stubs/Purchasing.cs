@@ -73,7 +73,7 @@ namespace UnityEngine.Purchasing
             UnityPurchasing.catalogue.TryGetValue(id, out string price);
             products.Add(new Product
             {
-                definition = new ProductDefinition { id = id, storeSpecificId = storeSpecificId ?? id, type = type },
+                definition = new ProductDefinition { id = id, storeSpecificId = storeSpecificId ?? id },
                 metadata = new ProductMetadata { localizedPriceString = price ?? "" },
                 availableToPurchase = true,
             });
@@ -85,7 +85,6 @@ namespace UnityEngine.Purchasing
     {
         public string id;
         public string storeSpecificId;
-        public ProductType type;
     }
 
     public class ProductMetadata
