@@ -33,8 +33,8 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.Save();
     }
     void Update() {
-        // levelFinished makes the timer end the level only once.
-        if (LevelLengthSec > 0&& Time.time>endTime&&!levelFinished)
+        // levelFinished makes the timer end the level only once, and a dead player does not finish it.
+        if (LevelLengthSec > 0&& Time.time>endTime&&!levelFinished&&!dead)
         {
             endLevel();
         }

@@ -6,7 +6,7 @@ public class Landing : MonoBehaviour
 
     /// <summary>
     /// These fields are static, so they are shared by every instance and survive scene loads; Start
-    /// resets only toLand and down.
+    /// resets toLand, down and jump.
     /// </summary>
     private static float zerroLatitude;
     private static float zerroX;
@@ -30,6 +30,7 @@ public class Landing : MonoBehaviour
     {
         toLand = true;
         down = true;
+        jump = 0;
         airportSpawned = false;
     }
 

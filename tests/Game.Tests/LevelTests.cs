@@ -145,7 +145,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void Death_shows_the_dead_player_panel_and_ends_the_players_part()
+    public void Death_shows_the_dead_player_panel_and_the_timer_does_not_finish_the_level()
     {
         Load("1_1");
         GameObject player = Player;
@@ -156,10 +156,13 @@ public class LevelTests : Play
         Assert.True(UImanager.current.DeadPlayerlPanel.gameObject.activeSelf);
         Assert.False(player);
         Assert.Contains("Rewarded", log.ToString());
+        Engine.Run(60);
+        Assert.False(UImanager.current.EndLevelPanel.gameObject.activeSelf);
+        Assert.Equal("1_1", PlayerPrefs.GetString("level"));
     }
 
     [Fact]
-    public void The_campaign_sends_swarms_and_complications_then_the_boss_and_the_timer_ends_the_level()
+    public void The_campaign_sends_swarms_and_complications_then_the_boss_and_the_timer_ends_the_level_once()
     {
         Load("1_1");
         Player.transform.localPosition = new Vector3(-5, 4, 0);
@@ -173,6 +176,7 @@ public class LevelTests : Play
         Assert.True(campaign.boss.activeSelf);
         Assert.False(GameManager.current.levelFinished);
 
+        UImanager.current.scoreLabel.addScore(300);
         Engine.Run(16);
         Assert.True(GameManager.current.levelFinished);
         Assert.True(UImanager.current.EndLevelPanel.gameObject.activeSelf);
@@ -182,6 +186,26 @@ public class LevelTests : Play
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Player.GetComponent<Landing>().airport.activeSelf);
         Assert.True(Player.transform.position.y < Landing.latitude);
+
+        int total = SecurePlayerPrefs.GetInt("TotalScore");
+        Application.LoadLevel("intro_fly");
+        Engine.Frame();
+        Assert.Equal(total, SecurePlayerPrefs.GetInt("TotalScore"));
+    }
+
+    [Fact]
+    public void Every_landing_of_a_run_rebounds_before_time_stops()
+    {
+        for (int flight = 0; flight < 2; flight++)
+        {
+            Load("1_1");
+            GameManager.current.endLevel();
+            for (int frame = 0; frame < 1000 && Player.transform.position.y >= Landing.latitude; frame++) Engine.Frame();
+            Engine.Frame();
+            Assert.Equal(1f, Time.timeScale);
+            Engine.Run(15);
+            Assert.Equal(0f, Time.timeScale);
+        }
     }
 
     [Fact]
