@@ -23,7 +23,9 @@ public class CoinsLabel : MonoBehaviour
     }
     public void load()
     {
-        addScore(PlayerPrefs.GetInt("totalScore"));
+        totalScore = PlayerPrefs.GetInt("totalScore");
+        coins = PlayerPrefs.GetInt("coins");
+        updateLabel();
     }
     public void addScore(int score2add)
     {

@@ -11,9 +11,10 @@ public class DESEncryption {
     public string Encrypt(string plainText, string password)
     {
         using (DES des = create(password))
+        using (ICryptoTransform encryptor = des.CreateEncryptor())
         {
             byte[] plain = Encoding.UTF8.GetBytes(plainText);
-            return Convert.ToBase64String(des.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length));
+            return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
         }
     }
 
@@ -26,9 +27,10 @@ public class DESEncryption {
         try
         {
             using (DES des = create(password))
+            using (ICryptoTransform decryptor = des.CreateDecryptor())
             {
                 byte[] encrypted = Convert.FromBase64String(encryptedText);
-                plainText = Encoding.UTF8.GetString(des.CreateDecryptor().TransformFinalBlock(encrypted, 0, encrypted.Length));
+                plainText = Encoding.UTF8.GetString(decryptor.TransformFinalBlock(encrypted, 0, encrypted.Length));
                 return true;
             }
         }

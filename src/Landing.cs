@@ -6,7 +6,7 @@ public class Landing : MonoBehaviour
 
     /// <summary>
     /// These fields are static, so they are shared by every instance and survive scene loads; Start
-    /// resets toLand, down and jump.
+    /// resets toLand, down, jump and simple.
     /// </summary>
     private static float zerroLatitude;
     private static float zerroX;
@@ -31,6 +31,7 @@ public class Landing : MonoBehaviour
         toLand = true;
         down = true;
         jump = 0;
+        simple = false;
         airportSpawned = false;
     }
 

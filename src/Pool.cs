@@ -41,7 +41,7 @@ public class Pool : MonoBehaviour {
 		if(random){
 			for(int i = pool.Count; i < pooledAmmount; i++){
 				int rand = Random.Range (0, pooledObject.Length);
-				while(rand == lastRand){
+				while(rand == lastRand && pooledObject.Length > 1){
 					rand = Random.Range (0, pooledObject.Length);
 				}
 				lastRand = rand;
@@ -120,7 +120,7 @@ public class Pool : MonoBehaviour {
 	public GameObject getRandomObject(Transform parentTransorm){
 		int i = Random.Range (0, pool.Count);
 		for (int j = 0; j < pool.Count; j++) {
-			if(!pool[i].activeInHierarchy){
+			if(pool[i] != null && !pool[i].activeInHierarchy){
 				pool[i].transform.position = parentTransorm.position;
 				if(rotateAsParent){
 					pool[i].transform.rotation = parentTransorm.rotation;

@@ -113,7 +113,7 @@ public static class SecurePlayerPrefs{
     private static string GenerateMD5 (string text)
     {
         
-        MD5 md5 = MD5.Create ();
+        using MD5 md5 = MD5.Create ();
         byte[] txtArr = System.Text.Encoding.UTF8.GetBytes (text);
         byte[] hash = md5.ComputeHash (txtArr);
         StringBuilder s = new StringBuilder ();

@@ -3,9 +3,9 @@ using UnityEngine;
 public class enableOnIOS : MonoBehaviour {
 
 	/// <summary>
-	/// Always deactivates during Awake, on every platform, before this object's Start can run.
+	/// Deactivates during Awake on every platform but iOS, before this object's Start can run.
 	/// </summary>
 	void Awake () {
-		gameObject.SetActive (false);
+		gameObject.SetActive (Application.platform == RuntimePlatform.IPhonePlayer);
 	}
 }

@@ -139,6 +139,7 @@ namespace UnityEngine
             Input.keysDown.Clear();
             Input.pressedLastFrame = false;
             Application.loadedLevelName = "";
+            Application.platform = Application.machine;
             PlayerPrefs.DeleteAll();
             AudioListener.volume = 1f;
             Advertisements.Advertisement.result = Advertisements.ShowResult.Finished;

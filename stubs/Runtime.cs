@@ -93,8 +93,9 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform = OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
+        internal static readonly RuntimePlatform machine = OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
             : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform = machine;
         // The app's id, which Engine's caller gives.
         public static string identifier = "";
         public static string loadedLevelName { get; internal set; } = "";

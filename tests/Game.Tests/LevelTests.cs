@@ -225,7 +225,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void Killing_the_boss_ends_the_level_with_its_score_but_not_after_the_players_death()
+    public void Killing_the_boss_ends_the_level_with_its_score_but_not_after_the_players_death_or_on_leaving()
     {
         Load("1_1");
         GameObject boss = Engine.Find<CampainEnemy>().boss;
@@ -243,6 +243,12 @@ public class LevelTests : Play
         boss.SetActive(true);
         boss.GetComponent<BossHealth>().DamageScore(300);
         Assert.False(GameManager.current.levelFinished);
+
+        Load("1_1");
+        Engine.Find<CampainEnemy>().boss.SetActive(true);
+        Application.LoadLevel("intro_fly");
+        Engine.Frame();
+        Assert.Equal("1_1", PlayerPrefs.GetString("level"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -88,6 +89,17 @@ public class PartsTests : Play
         GameObject grown = pool.getObject(here);
         Assert.True(grown.activeSelf);
         Assert.Equal(3, pool.getPool().Count);
+        // A picked-up pickup destroys itself; the pool hands out a live one instead.
+        pool.getPool().ForEach(Object.Destroy);
+        Engine.Frame();
+        Assert.True(pool.getRandomObject(here));
+
+        // A random pool of a single prefab still fills up.
+        Pool single = Spawn<Pool>(setup: p => { p.pooledObject = new[] { a }; p.pooledAmmount = 2; p.random = true; });
+        Thread start = new Thread(Engine.Frame) { IsBackground = true };
+        start.Start();
+        Assert.True(start.Join(5000));
+        Assert.Equal(2, single.getPool().Count);
 
         PoolPositioned positioned = Spawn<PoolPositioned>(setup: p => { p.pooledObject = new[] { a }; p.y = 4; });
         Engine.Frame();
@@ -192,6 +204,7 @@ public class PartsTests : Play
         GUI_hp_bar gui = Spawn<GUI_hp_bar>();
         PlayerPrefs.SetString("2_9", "2_9");
         PlayerPrefs.SetInt("coins", 120);
+        PlayerPrefs.SetInt("totalScore", 500);
         panelList list = Spawn<panelList>(setup: l => { l.widthPerOne = 100; ((RectTransform)l.transform).sizeDelta = new Vector2(500, 30); });
         CoinsLabel coins = Spawn<CoinsLabel>(setup: c => c.gameObject.AddComponent<Text>());
         Engine.Frame();
@@ -205,6 +218,7 @@ public class PartsTests : Play
         Engine.Frame();
         Assert.Equal(0f, gui.transform.localScale.x);
         Assert.Equal(700f, Width(list));
+        coins.load();
         Assert.Equal("120 $", coins.GetComponent<Text>().text);
     }
 
